@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 
@@ -28,6 +29,21 @@ namespace AlienSuperMegaBlaster
         }
 
         public int HighScoreIndex { get; set; }
+
+        /// <summary>
+        /// Formats each entry with dataFormat and places it one line below the one before, the
+        /// first one line below the heading.
+        /// </summary>
+        public void Initialize()
+        {
+            displayText = new string[data.Length];
+            positions = new Vector2[data.Length];
+            for (int i = 0; i < data.Length; i++)
+            {
+                displayText[i] = data[i].ToString(dataFormat, CultureInfo.InvariantCulture);
+                positions[i] = headingPosition + new Vector2(0, (i + 1) * font.LineSpacing);
+            }
+        }
 
         public void Draw(SpriteBatch spriteBatch)
         {
