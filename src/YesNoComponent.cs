@@ -65,8 +65,8 @@ namespace AlienSuperMegaBlaster
         {
             destination = new Rectangle(0, 0, Game.GraphicsDevice.Viewport.Width, Game.GraphicsDevice.Viewport.Height);
             byte alpha = 160;
-            color = new Color(0, 0, 0, alpha);
-            pixel = Game.Content.Load<Texture2D>("pixel");
+            color = new Color(0, 0, 0, (int)alpha);
+            pixel = Game.Content.Load<Texture2D>("Pixel");
             fontLARGE = Game.Content.Load<SpriteFont>("FontLargeYesNo");
             base.LoadContent();
         }
