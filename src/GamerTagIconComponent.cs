@@ -29,7 +29,7 @@ namespace AlienSuperMegaBlaster
 
         protected override void LoadContent()
         {
-            pixel = Game.Content.Load<Texture2D>("pixel");
+            pixel = Game.Content.Load<Texture2D>("Pixel");
             base.LoadContent();
         }
 

@@ -58,7 +58,7 @@ namespace AlienSuperMegaBlaster
 
             alienRows = new Level();
             
-            this.pixel = Game.Content.Load<Texture2D>("pixel");
+            this.pixel = Game.Content.Load<Texture2D>("Pixel");
         }
 
         private void GenerateInvation(GameTime gameTime)

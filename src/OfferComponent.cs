@@ -97,7 +97,7 @@ namespace AlienSuperMegaBlaster
         {
             destination = new Rectangle(0, 0, Game.GraphicsDevice.Viewport.Width, Game.GraphicsDevice.Viewport.Height);
             color = Color.Black;
-            pixel = Game.Content.Load<Texture2D>("pixel");
+            pixel = Game.Content.Load<Texture2D>("Pixel");
             fontMedium = Game.Content.Load<SpriteFont>("FontMedium");
             base.LoadContent();
         }

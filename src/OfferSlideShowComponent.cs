@@ -34,18 +34,19 @@ namespace AlienSuperMegaBlaster
         {
             slides = new List<Texture2D>();
             // Probes the files slideshow\level_00 through level_99 and loads only those that exist
-            // as .xnb under the content root. Gaps in the numbering are allowed.
+            // as .xnb under the content root beside the executable. Gaps in the numbering are
+            // allowed.
             for (int i = 0; i < 100; i++)
             {
                 string relativePath = @"slideshow\level_" + i.ToString("D2");
-                string fileName = Game.Content.RootDirectory + @"\" + relativePath + ".xnb";
+                string fileName = Path.Combine(AppContext.BaseDirectory, Game.Content.RootDirectory, "slideshow", "level_" + i.ToString("D2") + ".xnb");
                 if (File.Exists(fileName))
                 {
                     Texture2D texture = Game.Content.Load<Texture2D>(relativePath);
                     slides.Add(texture);
                 }
             }
-            pixel = Game.Content.Load<Texture2D>("pixel");
+            pixel = Game.Content.Load<Texture2D>("Pixel");
 
             // If no slides exist, this index is 0 and Draw would index an empty list.
             currentSlide = random.Next(slides.Count);

@@ -76,7 +76,8 @@ namespace AlienSuperMegaBlaster
     {
       if (!isShowingStoreage)
       {
-        if (InputHelper.IsNewButtonPress(playerIndex, Buttons.Start) || InputHelper.IsNewButtonPress(playerIndex, Buttons.A))
+        if (InputHelper.IsNewButtonPress(playerIndex, Buttons.Start) || InputHelper.IsNewButtonPress(playerIndex, Buttons.A)
+            || (playerIndex == PlayerIndex.One && InputHelper.IsNewKeyPress(Keys.Enter)))
         {
           isShowingStoreage = true;
           InputHelper.PrimaryPlayerIndex = playerIndex;
