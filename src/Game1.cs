@@ -1,3 +1,4 @@
+using System.Linq;
 using AlienSuperMegaBlaster.Input;
 using AlienSuperMegaBlaster.Menus;
 using Microsoft.Xna.Framework;
@@ -74,7 +75,11 @@ namespace AlienSuperMegaBlaster {
             }
 
             GamerServices.Update(gameTime);
-            base.Update(gameTime);
+            // Updates components as XNA does: a component enabled earlier in this frame is updated
+            // in it too, and one disabled earlier is skipped (MonoGame's base.Update does neither).
+            foreach (var component in Components.OfType<IUpdateable>().OrderBy(c => c.UpdateOrder).ToList())
+                if (component.Enabled)
+                    component.Update(gameTime);
         }
 
 
