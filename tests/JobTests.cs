@@ -368,7 +368,10 @@ namespace ArcadeGame.Tests
                 sound.PlayKeyPress();
                 sound.PlayerLazer();
                 sound.ActivateShield();
+                var shieldCue = (Microsoft.Xna.Framework.Audio.Cue)TestGame.Field(sound, "activateShield");
+                Assert.True(shieldCue.IsPlaying);
                 sound.DeActivateShield();
+                Assert.False(shieldCue.IsPlaying);
                 sound.AddShield();
                 foreach (AlienType type in Enum.GetValues(typeof(AlienType)))
                     sound.AlienDeath(type);
