@@ -333,7 +333,7 @@ namespace ArcadeGame.Tests
         [Fact]
         public void Job14_HighScoresAndCheckpointAreSavedAsXmlAndReadBack()
         {
-            var folder = Path.Combine(Path.GetTempPath(), "arcade-tests-" + Guid.NewGuid().ToString("N"));
+            var folder = TestGame.NewSaveFolder();
             try
             {
                 using (var game = new TestGame(bought: true, gamertag: "Tester", saveFolder: folder))

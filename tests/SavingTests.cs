@@ -1,4 +1,3 @@
-using System;
 using System.IO;
 using AlienSuperMegaBlaster;
 using Microsoft.Xna.Framework;
@@ -48,7 +47,7 @@ namespace ArcadeGame.Tests
         [Fact]
         public void ADamagedFileFallsBackToTheDefaultTable()
         {
-            var folder = Path.Combine(Path.GetTempPath(), "arcade-tests-" + Guid.NewGuid().ToString("N"));
+            var folder = TestGame.NewSaveFolder();
             Directory.CreateDirectory(Path.Combine(folder, "ASMBHighScoreContainer"));
             File.WriteAllText(Path.Combine(folder, "ASMBHighScoreContainer", "ASMBHighScore.xml"), "<HighScoreData><Score>");
             try

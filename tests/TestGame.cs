@@ -44,7 +44,7 @@ namespace ArcadeGame.Tests
         public TestGame(bool bought = false, string gamertag = null, string saveFolder = null)
         {
             ownsSaveFolder = saveFolder == null;
-            SaveFolder = saveFolder ?? Path.Combine(Path.GetTempPath(), "arcade-tests-" + Guid.NewGuid().ToString("N"));
+            SaveFolder = saveFolder ?? NewSaveFolder();
             SharedSaveDevice.RootDirectory = SaveFolder;
             Guide.IsTrialMode = !bought;
             SignedInGamer.SignedInGamers.SignIn(PlayerIndex.One, null);
@@ -59,6 +59,12 @@ namespace ArcadeGame.Tests
         }
 
         public string SaveFolder { get; private set; }
+
+        /// <summary>A fresh folder for the storage device, not yet created.</summary>
+        public static string NewSaveFolder()
+        {
+            return Path.Combine(Path.GetTempPath(), "arcade-tests-" + Guid.NewGuid().ToString("N"));
+        }
 
         public T Get<T>()
         {
