@@ -59,7 +59,7 @@ namespace AlienSuperMegaBlaster
 
     public override void Update(GameTime gameTime)
     {
-      if (InputHelper.IsNewKeyPress(Keys.S))
+      if (InputHelper.IsNewKeyPress(Keys.S) && playerComponent.ShieldCount < shieldPositions.Count)
       {
         playerComponent.ShieldCount += 1;
       }

@@ -175,6 +175,9 @@ namespace ArcadeGame.Tests
                     score.IncrementScore(AlienType.Large2, new Bullet(BulletType.Player));
                 game.Run(34);
                 Assert.Equal(7, player.ShieldCount);
+
+                game.Tap(Keys.S);
+                Assert.Equal(7, player.ShieldCount);
             }
         }
 
