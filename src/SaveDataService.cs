@@ -125,7 +125,7 @@ namespace AlienSuperMegaBlaster {
         /// <summary>
         /// Entries have the form "name;checkpoint". An existing entry is only ever raised, never
         /// lowered. Otherwise the first empty slot is used. If there is no empty slot, saveAt stays
-        /// -1 and the indexing throws.
+        /// -1 and the checkpoint is not kept.
         /// </summary>
         private void SetCheckPoint(HighScoreData data, string playerName, int checkPointReached) {
             var saveAt = -1;
@@ -146,7 +146,7 @@ namespace AlienSuperMegaBlaster {
                 }
             }
 
-            if (!playerExists) {
+            if (!playerExists && saveAt > -1) {
                 data.PlayerCheckPointReached[saveAt] = string.Format("{0};{1}", playerName, checkPointReached);
             }
         }

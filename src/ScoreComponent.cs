@@ -22,8 +22,8 @@ namespace AlienSuperMegaBlaster {
 
 
         /// <summary>
-        /// Returns the last inactive floater, or null when all 100 are busy. IncrementScore does
-        /// not check for null.
+        /// Returns the last inactive floater, or null when all 100 are busy; IncrementScore then
+        /// shows no floater.
         /// </summary>
         private ScoreFloater GetFloater() {
             ScoreFloater result = null;
@@ -74,7 +74,9 @@ namespace AlienSuperMegaBlaster {
 
             var floater = GetFloater();
 
-            floater.ReActivate(increment, bullet.Position);
+            if (floater != null) {
+                floater.ReActivate(increment, bullet.Position);
+            }
             score += increment;
         }
 

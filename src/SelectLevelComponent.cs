@@ -165,14 +165,14 @@ namespace AlienSuperMegaBlaster
         SetLevelDisplayMessage();
       }
 
-      if (showPlayKeyMessageTimer < 0 && ASMBInputHelper.SelectLevelSelected())
+      if (showPlayKeyMessageTimer <= 0 && ASMBInputHelper.SelectLevelSelected())
       {
         // dump any collected gargage
         GC.Collect();
         StartPlaying(gameTime);
       }
 
-      if (showPlayKeyMessageTimer < 0 && ASMBInputHelper.MenuReturn())
+      if (showPlayKeyMessageTimer <= 0 && ASMBInputHelper.MenuReturn())
       {
         GameStateService.NextState(GameStates.StartGame);
       }

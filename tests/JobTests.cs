@@ -50,7 +50,7 @@ namespace ArcadeGame.Tests
                 Assert.False(menu.Items[5].IsDisabled);
                 Assert.True(menu.Items[5].IsVisible);
 
-                game.Tap(Keys.Down, 300);
+                game.Tap(Keys.Down, 250, 25);
                 Assert.Same(menu.Items[1], menu.SelectedItem);
                 game.Tap(Keys.Down, 300);
                 Assert.Same(menu.Items[3], menu.SelectedItem);
@@ -206,12 +206,16 @@ namespace ArcadeGame.Tests
 
                 game.Tap(Keys.Left, 300);
                 game.Tap(Keys.Down, 300);
-                game.Tap(Keys.Left, 300);
+                game.Tap(Keys.Left, 250, 25);
                 game.Tap(Keys.Left, 300);
                 Assert.Equal(0.9f, sound.MusicVolumeMultiplier, 3);
                 Assert.Equal(0.8f, sound.EffectVolumeMuliplier, 3);
                 Assert.Equal(0.9f, CategoryVolume(sound, "musicCategory"), 3);
                 Assert.Equal(0.8f, CategoryVolume(sound, "defaultCategory"), 3);
+
+                game.Tap(Keys.Enter, 300);
+                Assert.Equal(9, ((SliderMenuItem<float>)game.Get<OptionsMenuItemsComponent>().Items[1]).SelectedValue);
+                Assert.Equal(0.9f, sound.EffectVolumeMuliplier, 3);
             }
         }
 
@@ -224,7 +228,7 @@ namespace ArcadeGame.Tests
                 game.Tap(Keys.Up, 300);
                 game.Tap(Keys.Up, 300);
                 game.Tap(Keys.Up, 300);
-                game.Tap(Keys.Enter, 1600);
+                game.Tap(Keys.Enter, 1600, 25);
                 Assert.Equal(GameStates.Credits, game.State);
                 Assert.StartsWith(" Version=", (string)TestGame.Field(game.Get<CreditsComponent>(), "versionText"));
 
@@ -311,7 +315,7 @@ namespace ArcadeGame.Tests
             {
                 game.ToMenu();
                 game.Get<SaveDataService>().SaveCheckpointData(PlayerIndex.One, 5);
-                game.Tap(Keys.Enter, 1100);
+                game.Tap(Keys.Enter, 1100, 25);
                 Assert.Equal(GameStates.SelectStartLevel, game.State);
                 var select = game.Get<SelectLevelComponent>();
                 Assert.Equal("Start at Level: 05 (max 05)", TestGame.Field(select, "startLevelDisplayMessage"));

@@ -196,6 +196,10 @@ namespace ArcadeGame.Tests
                 Assert.Equal(25 + 60, score.Score);
                 score.IncrementScore(AlienType.SmallSpacer, shot);
                 Assert.Equal(85, score.Score);
+
+                for (var i = 0; i < 100; i++)
+                    score.IncrementScore(AlienType.Small1, shot);
+                Assert.Equal(585, score.Score);
             }
         }
 

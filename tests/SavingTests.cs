@@ -41,6 +41,10 @@ namespace ArcadeGame.Tests
                 save.SaveHighScoreData(10, PlayerIndex.One, 9, 10);
                 Assert.Equal(10, save.GetCheckPoint(PlayerIndex.One));
                 Assert.Equal(0, save.GetCheckPoint(PlayerIndex.Two));
+
+                for (var i = 0; i < 25; i++)
+                    save.HighScoreData.PlayerCheckPointReached[i] = "Other " + i + ";5";
+                Assert.Equal(0, save.SaveHighScoreData(20, PlayerIndex.Three, 4, 5));
             }
         }
 

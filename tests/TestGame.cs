@@ -87,12 +87,12 @@ namespace ArcadeGame.Tests
             setKeys.Invoke(null, new object[] { keys.ToList() });
         }
 
-        /// <summary>Runs frames of 17 ms for the given time, drawing each one.</summary>
-        public void Run(int milliseconds)
+        /// <summary>Runs frames of 17 ms, or of the given length, for the given time, drawing each one.</summary>
+        public void Run(int milliseconds, int frame = 17)
         {
-            for (var elapsed = 0; elapsed < milliseconds; elapsed += 17)
+            for (var elapsed = 0; elapsed < milliseconds; elapsed += frame)
             {
-                var gameTime = new GameTime(total, TimeSpan.FromMilliseconds(17));
+                var gameTime = new GameTime(total, TimeSpan.FromMilliseconds(frame));
                 total += gameTime.ElapsedGameTime;
                 Update(gameTime);
                 Draw(gameTime);
@@ -100,12 +100,12 @@ namespace ArcadeGame.Tests
         }
 
         /// <summary>Presses and releases a key, one frame each, then runs the given time.</summary>
-        public void Tap(Keys key, int thenMilliseconds = 17)
+        public void Tap(Keys key, int thenMilliseconds = 17, int frame = 17)
         {
             Press(key);
-            Run(17);
+            Run(frame, frame);
             Press();
-            Run(thenMilliseconds);
+            Run(thenMilliseconds, frame);
         }
 
         /// <summary>From the splash to the main menu, as a player does it.</summary>

@@ -196,7 +196,7 @@ namespace AlienSuperMegaBlaster.Menus
                 }
 
                 //now to update based on options
-				if (selectMenuItemChangeTimer < 0.0f)
+				if (selectMenuItemChangeTimer <= 0.0f)
 				{
                     if(ASMBInputHelper.MenuUp())
                     {

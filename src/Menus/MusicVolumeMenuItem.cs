@@ -26,10 +26,9 @@ namespace AlienSuperMegaBlaster.Menus
 
         public override void DoActivate()
         {
-            // Sets the multiplier before the base call. The base call may then move SelectedValue,
-            // so the value applied here is the one from before the step.
-            soundService.MusicVolumeMultiplier = SliderSettings[SelectedValue].Value;
+            // The base call may move SelectedValue, so the multiplier is set after it.
             base.DoActivate();
+            soundService.MusicVolumeMultiplier = SliderSettings[SelectedValue].Value;
         }
 
         protected override void SliderRight()

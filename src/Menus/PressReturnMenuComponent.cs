@@ -62,9 +62,7 @@ namespace AlienSuperMegaBlaster.Menus
 				showKeyKeyMessageTimer -= (float)gameTime.ElapsedGameTime.Milliseconds;
 			}
 
-            // The check is strictly less than 0; a timer that lands exactly on 0 stops counting
-            // down and never accepts input.
-            if (showKeyKeyMessageTimer < 0.0f && CheckForPress())
+            if (showKeyKeyMessageTimer <= 0.0f && CheckForPress())
             {
                 soundService.PlayKeyPress();
                 OnPress();
@@ -113,7 +111,7 @@ namespace AlienSuperMegaBlaster.Menus
 		{
 			SpriteBatch.Begin();
 
-			if (showKeyKeyMessageTimer < 0.0f)
+			if (showKeyKeyMessageTimer <= 0.0f)
 			{
 				SpriteBatch.DrawString(Font, pressKeyToReturn, pressKeyLocation, Color.White);
 			}

@@ -114,13 +114,12 @@ namespace AlienSuperMegaBlaster.Menus
 
         public override void Update(GameTime time, int row)
         {
-            // The timer has to go strictly below zero before a change is allowed. A timer that
-            // lands exactly on 0 stays there and keeps changes blocked.
+            // A change is allowed once the timer has run down to zero or below.
             if (sliderChangeTimer > 0)
             {
                 sliderChangeTimer -= time.ElapsedGameTime.Milliseconds;
             }
-            if (sliderChangeTimer < 0)
+            if (sliderChangeTimer <= 0)
             {
                 canChangeSelectedValue = true;
             }

@@ -32,10 +32,9 @@ namespace AlienSuperMegaBlaster.Menus
 
         public override void DoActivate()
         {
-            // Sets the multiplier before the base call. The base call may then step SelectedValue,
-            // so the value applied here is the one from before the step.
-            soundService.EffectVolumeMuliplier = SliderSettings[SelectedValue].Value;
+            // The base call may step SelectedValue, so the multiplier is set after it.
             base.DoActivate();
+            soundService.EffectVolumeMuliplier = SliderSettings[SelectedValue].Value;
         }
 
         protected override void SliderLeft()
