@@ -62,11 +62,10 @@ namespace AlienSuperMegaBlaster
 
         public static bool PlayerActivateShield()
         {
-            // The keyboard needs a fresh Alt press, but pad button X only needs to be held, so the
-            // pad can trigger this on consecutive frames.
+            // The keyboard needs a fresh Alt press and the pad a fresh press of button X.
             if (InputHelper.IsNewKeyPress(Keys.LeftAlt) ||
                 InputHelper.IsNewKeyPress(Keys.RightAlt) ||
-                InputHelper.IsButtonPressed(ActivePlayingPlayer, Buttons.X))
+                InputHelper.IsNewButtonPress(ActivePlayingPlayer, Buttons.X))
                 return true;
             else
                 return false;

@@ -46,8 +46,8 @@ namespace AlienSuperMegaBlaster
         public override void Update(GameTime gameTime)
         {
             // The picture is reloaded only when the gamertag changes and the player is signed in;
-            // otherwise a change clears it. The stored tag is not reset, so the same player
-            // signing back in reloads the picture.
+            // otherwise a change clears it and the stored tag, so the same player signing back in
+            // reloads the picture.
             if (!gamerTag.Equals(ASMBInputHelper.ActivePlayingPlayer.GamerTag()) && ASMBInputHelper.ActivePlayingPlayer.IsSignedIn())
             {
                 GetGamerPicture();
@@ -55,6 +55,7 @@ namespace AlienSuperMegaBlaster
             else if (!gamerTag.Equals(ASMBInputHelper.ActivePlayingPlayer.GamerTag()))
             {
                 picture = null;
+                gamerTag = string.Empty;
             }
             base.Update(gameTime);
         }
@@ -63,8 +64,14 @@ namespace AlienSuperMegaBlaster
         {
             var gamer = Microsoft.Xna.Framework.GamerServices.Gamer.SignedInGamers[ASMBInputHelper.ActivePlayingPlayer];
             gamerTag = gamer.Gamertag;
-            picture = Texture2D.FromStream(this.GraphicsDevice,
-                gamer.GetProfile().GetGamerPicture());
+            if (picture != null)
+            {
+                picture.Dispose();
+            }
+            using (var stream = gamer.GetProfile().GetGamerPicture())
+            {
+                picture = Texture2D.FromStream(this.GraphicsDevice, stream);
+            }
             // During OfferPurchase the icon moves down to y 408; in every other state it sits at
             // the top-left corner. The choice is made only when the picture loads.
             if (this.GameStateService.CurrentState != GameStates.OfferPurchase)

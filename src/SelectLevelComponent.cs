@@ -104,6 +104,9 @@ namespace AlienSuperMegaBlaster
         if (!string.IsNullOrEmpty(gamerTag))
         {
           checkPointLevel = saveDataService.GetCheckPoint(ASMBInputHelper.ActivePlayingPlayer);
+          checkPointComponent.MaxCheckpointLevel = checkPointLevel;
+          startLevel = checkPointLevel - 1;
+          SetLevelDisplayMessage();
         }
         else
         {

@@ -143,12 +143,13 @@ namespace AlienSuperMegaBlaster
 
     public void DeActivateShield()
     {
-      // The cue is disposed only if still playing; one that has already ended stays referenced and
-      // undisposed.
-      if (activateShield != null && activateShield.IsPlaying)
+      // The cue is stopped if still playing and disposed either way.
+      if (activateShield != null)
       {
-        activateShield.Stop(AudioStopOptions.Immediate);
+        if (activateShield.IsPlaying)
+          activateShield.Stop(AudioStopOptions.Immediate);
         activateShield.Dispose();
+        activateShield = null;
       }
     }
 

@@ -138,7 +138,7 @@ namespace AlienSuperMegaBlaster
         {
             SpriteBatch.Begin();
             SpriteBatch.Draw(pixel, destination, color);
-            SpriteBatch.DrawString(fontLARGE, QuestionText, questionPosition, Color.Yellow);
+            SpriteBatch.DrawString(UseLargeFont ? fontLARGE : Font, QuestionText, questionPosition, Color.Yellow);
             if (displayOptionsTimer < 0)
             {
                 SpriteBatch.DrawString(Font, ButtonsText, buttonPosition, Color.White);
