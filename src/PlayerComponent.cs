@@ -63,8 +63,8 @@ namespace AlienSuperMegaBlaster
         public void ShieldOff()
         {
             soundService.DeActivateShield();
-            // Setting shieldTimer to -1 makes the next UpdateShield turn the shield off, and the
-            // deactivate sound plays a second time then.
+            // Setting shieldTimer to -1 makes the next UpdateShield turn the shield off; its own
+            // DeActivateShield call then finds no cue left to stop.
             shieldTimer = -1;
         }
 
