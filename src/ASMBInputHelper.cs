@@ -126,13 +126,8 @@ namespace AlienSuperMegaBlaster
                 return false;
         }
 
-        /// <summary>
-        /// The local i is read but never used in the condition.
-        /// </summary>
         public static bool MenuRight()
         {
-            var i = InputHelper.PrimaryPlayerIndex;
-
             if (InputHelper.DidThumbstickPassThreshold(PlayerIndex.One, Thumbstick.Left, ThumbstickAxis.X, 0.5f)
                 || InputHelper.DidThumbstickPassThreshold(PlayerIndex.Two, Thumbstick.Left, ThumbstickAxis.X, 0.5f)
                 || InputHelper.DidThumbstickPassThreshold(PlayerIndex.Three, Thumbstick.Left, ThumbstickAxis.X, 0.5f)

@@ -58,10 +58,9 @@ namespace AlienSuperMegaBlaster
         /// </summary>
         public void Reset()
         {
-            Bullet[] localBullets = bulletsOne;
             for (int index = 0; index < maxBulletsPerBank; index++)
             {
-                localBullets[index].Active = false;
+                bulletsOne[index].Active = false;
             }
             bankActive = false;
         }
@@ -95,14 +94,13 @@ namespace AlienSuperMegaBlaster
         public Bullet GetBullet()
         {
             bankActive = true;
-            Bullet[] localBullets = bulletsOne;
             Bullet returnBullet = null;
             var startPoint = random.Next(5);
-            for (int index = startPoint; index < localBullets.Length; index++)
+            for (int index = startPoint; index < bulletsOne.Length; index++)
             {
-                if (!localBullets[index].Active)
+                if (!bulletsOne[index].Active)
                 {
-                    returnBullet = localBullets[index];
+                    returnBullet = bulletsOne[index];
                     returnBullet.Reserect(BulletType.Alien);
                     break;
                 }
@@ -139,18 +137,17 @@ namespace AlienSuperMegaBlaster
 
         public void Update(GameTime gameTime)
         {
-            Bullet[] localBullets = bulletsOne;
-            for (int index = 0; index < localBullets.Length; index++)
+            for (int index = 0; index < bulletsOne.Length; index++)
             {
-                if (localBullets[index].Active)
+                if (bulletsOne[index].Active)
                 {
-                    localBullets[index].Update(gameTime);
+                    bulletsOne[index].Update(gameTime);
                     // Bounds -10..490 leave a 10 px margin around the 480-high screen before the
                     // slot is recycled.
-                    if (localBullets[index].Position.Y < -10 ||
-                        localBullets[index].Position.Y > 490)
+                    if (bulletsOne[index].Position.Y < -10 ||
+                        bulletsOne[index].Position.Y > 490)
                     {
-                        localBullets[index].Active = false;
+                        bulletsOne[index].Active = false;
                     }
                 }
             }

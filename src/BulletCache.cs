@@ -79,8 +79,7 @@ namespace AlienSuperMegaBlaster
                     bulletBank = bulletsD;
                     break;
             }
-            Bullet returnBullet = bulletBank.GetBullet();
-            return returnBullet;
+            return bulletBank.GetBullet();
         }
 
         private void UpdateBullets(GameTime gameTime)
@@ -118,8 +117,7 @@ namespace AlienSuperMegaBlaster
         /// </summary>
         public Bullet CheckForHit(Alien alien)
         {
-            Bullet hittingBullet = null;
-            hittingBullet = bulletsA.CheckBank(alien);
+            Bullet hittingBullet = bulletsA.CheckBank(alien);
             if (hittingBullet == null)
             {
                 hittingBullet = bulletsB.CheckBank(alien);

@@ -100,7 +100,7 @@ namespace AlienSuperMegaBlaster
                 // with alpha as premultiplied colour.
                 var percentage = (byte) (255*(displayTimer/displayTimerRate));
                 var faded = new Color(Color.White.R*percentage/255, Color.White.G*percentage/255, Color.White.B*percentage/255,
-                                      (int) percentage);
+                                      percentage);
                 SpriteBatch.Begin();
                 SpriteBatch.DrawString(Font, displayMessage, positionLeft, faded);
                 SpriteBatch.DrawString(Font, displayMessage, positionRight, faded);

@@ -57,7 +57,7 @@ namespace AlienSuperMegaBlaster
             Assembly assembly = Assembly.GetExecutingAssembly();
             // An assembly full name is comma separated ("Name, Version=..., Culture=...,
             // PublicKeyToken=..."), so element 1 is the version part with its leading space.
-            string[] version = assembly.FullName.Split(new[] {System.Convert.ToChar(",")});
+            string[] version = assembly.FullName.Split(new[] {','});
             versionText = version[1];
             title.LoadContent();
             base.LoadContent();

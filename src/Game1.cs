@@ -98,11 +98,10 @@ namespace AlienSuperMegaBlaster {
                 // The render target has to be unbound before its texture can be sampled in the
                 // spriteBatch below.
                 GraphicsDevice.SetRenderTarget(null);
-                var texture2D = (Texture2D)renderTarget;
 
                 spriteBatch.Begin();
                 spriteBatch.Draw(backGroundTexture, backGroundDestination, null, Color.White, 0f, Vector2.Zero, SpriteEffects.FlipVertically, 1.0f);
-                spriteBatch.Draw(texture2D, drawPlayScreen, Color.White);
+                spriteBatch.Draw(renderTarget, drawPlayScreen, Color.White);
                 spriteBatch.End();
             }
         }

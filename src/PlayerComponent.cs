@@ -106,11 +106,11 @@ namespace AlienSuperMegaBlaster
             }
             if (ASMBInputHelper.PlayerLeft() != 0)
             {
-                X -= (float)(gameTime.ElapsedGameTime.Milliseconds * Speed);
+                X -= gameTime.ElapsedGameTime.Milliseconds * Speed;
             }
             if (ASMBInputHelper.PlayerRight() != 0)
             {
-                X += (float)(gameTime.ElapsedGameTime.Milliseconds * Speed);
+                X += gameTime.ElapsedGameTime.Milliseconds * Speed;
             }
             // X is clamped after both directions are applied, so it stays within 20–780.
             if (X < MinX)

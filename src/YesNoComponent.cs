@@ -64,8 +64,7 @@ namespace AlienSuperMegaBlaster
         protected override void LoadContent()
         {
             destination = new Rectangle(0, 0, Game.GraphicsDevice.Viewport.Width, Game.GraphicsDevice.Viewport.Height);
-            byte alpha = 160;
-            color = new Color(0, 0, 0, (int)alpha);
+            color = new Color(0, 0, 0, 160);
             pixel = Game.Content.Load<Texture2D>("Pixel");
             fontLARGE = Game.Content.Load<SpriteFont>("FontLargeYesNo");
             base.LoadContent();

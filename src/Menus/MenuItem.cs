@@ -150,8 +150,6 @@ namespace AlienSuperMegaBlaster.Menus
         {
             menuPosition = GetMenuItemPosition(row, font.LineSpacing);
 
-            var bounds = new Rectangle((int) menuPosition.X, (int) menuPosition.Y, GetLength(), GetHeight());
-
             LastUpdateGameTime = time;
         }
 

@@ -186,13 +186,13 @@ namespace AlienSuperMegaBlaster.Menus
             
             if (enableMenuTimer > 0.0f)
             {
-                enableMenuTimer -= (float)gameTime.ElapsedGameTime.Milliseconds;
+                enableMenuTimer -= gameTime.ElapsedGameTime.Milliseconds;
             }
             else
             {
                 if (selectMenuItemChangeTimer > 0.0f)
                 {
-                    selectMenuItemChangeTimer -= (float)gameTime.ElapsedGameTime.Milliseconds;
+                    selectMenuItemChangeTimer -= gameTime.ElapsedGameTime.Milliseconds;
                 }
 
                 //now to update based on options

@@ -59,7 +59,7 @@ namespace AlienSuperMegaBlaster.Menus
 			{
 				// ElapsedGameTime.Milliseconds is only the millisecond part of the elapsed time,
 				// so a frame of one second or longer subtracts less than its real length.
-				showKeyKeyMessageTimer -= (float)gameTime.ElapsedGameTime.Milliseconds;
+				showKeyKeyMessageTimer -= gameTime.ElapsedGameTime.Milliseconds;
 			}
 
             if (showKeyKeyMessageTimer <= 0.0f && CheckForPress())
