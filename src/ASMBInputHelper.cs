@@ -308,10 +308,10 @@ namespace AlienSuperMegaBlaster
         /// </summary>
         public static bool OfferYesSelected()
         {
-            var g = ActivePlayingPlayer.CanBuyGame();
+            var canBuyGame = ActivePlayingPlayer.CanBuyGame();
             if (InputHelper.IsNewKeyPress(Keys.Y)
-                || (g && InputHelper.IsNewButtonPress(ActivePlayingPlayer, Buttons.A)
-                || !g && InputHelper.IsNewButtonPress(ActivePlayingPlayer, Buttons.X)))
+                || (canBuyGame && InputHelper.IsNewButtonPress(ActivePlayingPlayer, Buttons.A)
+                || !canBuyGame && InputHelper.IsNewButtonPress(ActivePlayingPlayer, Buttons.X)))
                 return true;
             else
                 return false;

@@ -76,21 +76,21 @@ namespace AlienSuperMegaBlaster
         {
             var alien = new Alien();
             alien.AlienType = alienType;
-            Point textureSizeAndPosition;
+            Point textureSize;
             switch (alienType)
             {
                 case AlienType.Small1:
                 case AlienType.Small2:
-                    textureSizeAndPosition = new Point(40, 40);
+                    textureSize = new Point(40, 40);
                     break;
                 default:
-                    textureSizeAndPosition = new Point(120, 40);
+                    textureSize = new Point(120, 40);
                     break;
             }
             var sourceRectangles = new List<Rectangle>();
             var sourceSizes = new Vector2(
-                (textureSizeAndPosition.X/alien.ShrapnelCount.X),
-                (textureSizeAndPosition.Y/alien.ShrapnelCount.Y));
+                (textureSize.X/alien.ShrapnelCount.X),
+                (textureSize.Y/alien.ShrapnelCount.Y));
             for (int y = 0; y < alien.ShrapnelCount.Y; y++)
             {
                 for (int x = 0; x < alien.ShrapnelCount.X; x++)

@@ -98,9 +98,9 @@ namespace AlienSuperMegaBlaster
             {
                 // Linear fade from 255 to 0. At 1000 ms left, 255*1000/4000 = 63; RGB is scaled
                 // with alpha as premultiplied colour.
-                var percentage = (byte) (255*(displayTimer/displayTimerRate));
-                var faded = new Color(Color.White.R*percentage/255, Color.White.G*percentage/255, Color.White.B*percentage/255,
-                                      percentage);
+                var alpha = (byte) (255*(displayTimer/displayTimerRate));
+                var faded = new Color(Color.White.R*alpha/255, Color.White.G*alpha/255, Color.White.B*alpha/255,
+                                      alpha);
                 SpriteBatch.Begin();
                 SpriteBatch.DrawString(Font, displayMessage, positionLeft, faded);
                 SpriteBatch.DrawString(Font, displayMessage, positionRight, faded);

@@ -13,11 +13,11 @@ namespace AlienSuperMegaBlaster
             return (T)gsc.GetService(typeof(T));
         }
 
-        public static void Register<T>(this Game gsc, T service)
+        public static void Register<T>(this Game game, T service)
         {
             // A service that is not an IGameComponent adds null to Components.
-            gsc.Components.Add(service as IGameComponent);
-            gsc.Services.AddService(typeof(T), service);
+            game.Components.Add(service as IGameComponent);
+            game.Services.AddService(typeof(T), service);
         }
     }
 }

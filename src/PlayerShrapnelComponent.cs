@@ -9,7 +9,7 @@ namespace AlienSuperMegaBlaster {
     /// </summary>
     public class PlayerShrapnelComponent : ASMBGameComponent {
         private readonly Random random = new Random();
-        private int magicNumber = 15;
+        private int tileSetCopies = 15;
         private int maxBank;
         private Bullet[] shrapnel;
         private Point shrapnelCount = new Point(3, 3);
@@ -25,12 +25,12 @@ namespace AlienSuperMegaBlaster {
             sourceSize = new Vector2(texture.Width / shrapnelCount.X, texture.Height / shrapnelCount.Y);
             // The bank size is copies times rows times columns, so 15 * 3 * 3 = 135 bullets. Both
             // arrays share this index.
-            maxBank = magicNumber * shrapnelCount.Y * shrapnelCount.X;
+            maxBank = tileSetCopies * shrapnelCount.Y * shrapnelCount.X;
             shrapnel = new Bullet[maxBank];
             velocity = new Vector2[maxBank];
 
             var index = 0;
-            for (var k = 0; k < magicNumber; k++) {
+            for (var k = 0; k < tileSetCopies; k++) {
                 for (var i = 0; i < shrapnelCount.Y; i++) {
                     for (var j = 0; j < shrapnelCount.X; j++) {
                         var bullet = new Bullet(BulletType.PlayerShrapnel);

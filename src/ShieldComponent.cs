@@ -12,7 +12,7 @@ namespace AlienSuperMegaBlaster
   /// </summary>
   public class ShieldComponent : ASMBGameComponent
   {
-    private Vector2 scoreMessagePosition = new Vector2(340, 3);
+    private Vector2 shieldMessagePosition = new Vector2(340, 3);
     /// <summary>
     /// Points between awards after the first; with nextInc reset to 2500, shields come at scores
     /// above 2500, 5000, 7500 and so on.
@@ -86,7 +86,7 @@ namespace AlienSuperMegaBlaster
     public override void Draw(GameTime gameTime)
     {
       SpriteBatch.Begin();
-      SpriteBatch.DrawString(Font, shieldMessage, scoreMessagePosition, Color.White);
+      SpriteBatch.DrawString(Font, shieldMessage, shieldMessagePosition, Color.White);
 
       for (int i = 0; i < playerComponent.ShieldCount; i++)
       {

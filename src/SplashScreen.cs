@@ -13,7 +13,7 @@ namespace AlienSuperMegaBlaster
 
     private bool first = true;
     private SpriteFont font;
-    private SpriteFont fontSuperLarge;
+    private SpriteFont fontLarge;
     private bool isShowingStoreage;
     private Vector2 positionLogo;
     private Vector2 positionPressStart;
@@ -34,10 +34,10 @@ namespace AlienSuperMegaBlaster
     protected override void LoadContent()
     {
       font = Game.Content.Load<SpriteFont>("Font");
-      fontSuperLarge = Game.Content.Load<SpriteFont>("FontLarge");
+      fontLarge = Game.Content.Load<SpriteFont>("FontLarge");
 
       positionLogo = new Vector2(
-      GraphicsDevice.Viewport.Width / 2 - fontSuperLarge.MeasureString(logoText).X / 2,
+      GraphicsDevice.Viewport.Width / 2 - fontLarge.MeasureString(logoText).X / 2,
       GraphicsDevice.Viewport.Height / 2);
 
       positionPressStart = new Vector2(
@@ -95,7 +95,7 @@ namespace AlienSuperMegaBlaster
 
       SpriteBatch.Begin();
 
-      SpriteBatch.DrawString(fontSuperLarge, logoText, positionLogo, Color.White);
+      SpriteBatch.DrawString(fontLarge, logoText, positionLogo, Color.White);
       if (showPressStartTimer <= 0)
         SpriteBatch.DrawString(font, pressStartText, positionPressStart, Color.Yellow);
 

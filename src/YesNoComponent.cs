@@ -22,7 +22,7 @@ namespace AlienSuperMegaBlaster
         private Vector2 buttonPosition = -Vector2.One;
         private Color color;
         private Rectangle destination;
-        private SpriteFont fontLARGE;
+        private SpriteFont fontLarge;
         private Texture2D pixel;
 
         public abstract string ButtonsText { get; }
@@ -66,7 +66,7 @@ namespace AlienSuperMegaBlaster
             destination = new Rectangle(0, 0, Game.GraphicsDevice.Viewport.Width, Game.GraphicsDevice.Viewport.Height);
             color = new Color(0, 0, 0, 160);
             pixel = Game.Content.Load<Texture2D>("Pixel");
-            fontLARGE = Game.Content.Load<SpriteFont>("FontLargeYesNo");
+            fontLarge = Game.Content.Load<SpriteFont>("FontLargeYesNo");
             base.LoadContent();
         }
 
@@ -118,7 +118,7 @@ namespace AlienSuperMegaBlaster
                     SpriteFont currentFont;
                     if (UseLargeFont)
                     {
-                        currentFont = fontLARGE;
+                        currentFont = fontLarge;
                     }
                     else
                     {
@@ -127,7 +127,7 @@ namespace AlienSuperMegaBlaster
                     questionPosition = new Vector2(400 - currentFont.MeasureString(QuestionText).X/2,
                                                    (480 - currentFont.LineSpacing)/2);
                     // The buttons line sits one large-font line below the question.
-                    buttonPosition = new Vector2(400 - Font.MeasureString(ButtonsText).X/2, questionPosition.Y + fontLARGE.LineSpacing);
+                    buttonPosition = new Vector2(400 - Font.MeasureString(ButtonsText).X/2, questionPosition.Y + fontLarge.LineSpacing);
                 }
             }
             base.Update(gameTime);
@@ -137,7 +137,7 @@ namespace AlienSuperMegaBlaster
         {
             SpriteBatch.Begin();
             SpriteBatch.Draw(pixel, destination, color);
-            SpriteBatch.DrawString(UseLargeFont ? fontLARGE : Font, QuestionText, questionPosition, Color.Yellow);
+            SpriteBatch.DrawString(UseLargeFont ? fontLarge : Font, QuestionText, questionPosition, Color.Yellow);
             if (displayOptionsTimer < 0)
             {
                 SpriteBatch.DrawString(Font, ButtonsText, buttonPosition, Color.White);

@@ -17,12 +17,12 @@ namespace AlienSuperMegaBlaster.Menus
 		/// measured on the first Update, so a change must come before that.
 		/// </summary>
 		protected string pressKeyToReturn = "Press (B) to return";
-		private float showKeyKeyMessageRate = 1500;
+		private float showKeyMessageRate = 1500;
 		/// <summary>
 		/// The prompt is hidden and input is ignored for 1500 ms after the component is enabled, so
 		/// a button press carried over from the previous screen does not skip it.
 		/// </summary>
-		private float showKeyKeyMessageTimer = 1500;
+		private float showKeyMessageTimer = 1500;
         private SoundService soundService;
 
         /// <summary>
@@ -55,14 +55,14 @@ namespace AlienSuperMegaBlaster.Menus
                     480 - Font.LineSpacing - 10);
 			}
 
-			if (showKeyKeyMessageTimer > 0.0f)
+			if (showKeyMessageTimer > 0.0f)
 			{
 				// ElapsedGameTime.Milliseconds is only the millisecond part of the elapsed time,
 				// so a frame of one second or longer subtracts less than its real length.
-				showKeyKeyMessageTimer -= gameTime.ElapsedGameTime.Milliseconds;
+				showKeyMessageTimer -= gameTime.ElapsedGameTime.Milliseconds;
 			}
 
-            if (showKeyKeyMessageTimer <= 0.0f && CheckForPress())
+            if (showKeyMessageTimer <= 0.0f && CheckForPress())
             {
                 soundService.PlayKeyPress();
                 OnPress();
@@ -97,7 +97,7 @@ namespace AlienSuperMegaBlaster.Menus
 			if (Enabled)
 			{
 				// Re-arms the delay every time the screen is shown again.
-				showKeyKeyMessageTimer = showKeyKeyMessageRate;
+				showKeyMessageTimer = showKeyMessageRate;
 			}
 
 			base.OnEnabledChanged(sender, args);
@@ -111,7 +111,7 @@ namespace AlienSuperMegaBlaster.Menus
 		{
 			SpriteBatch.Begin();
 
-			if (showKeyKeyMessageTimer <= 0.0f)
+			if (showKeyMessageTimer <= 0.0f)
 			{
 				SpriteBatch.DrawString(Font, pressKeyToReturn, pressKeyLocation, Color.White);
 			}
