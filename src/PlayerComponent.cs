@@ -200,7 +200,7 @@ namespace AlienSuperMegaBlaster
 
             PlayerShield = new Sprite();
             PlayerShield.Texture = Game.Content.Load<Texture2D>("PlayerSheild");
-            PlayerShield.Scale = 1.75f;
+            PlayerShield.Scale = shieldStartScale;
             PlayerShield.Color = Color.Yellow;
 
             base.LoadContent();
