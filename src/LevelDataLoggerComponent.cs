@@ -7,7 +7,7 @@ namespace AlienSuperMegaBlaster
     public class LevelDataLoggerComponent : ASMBGameComponent
     {
         /// <summary>
-        /// sw is never assigned in the shown code, so it stays null.
+        /// sw is never assigned, so it stays null.
         /// </summary>
         private readonly StreamWriter sw;
         private ScoreComponent scoreComponent;
